@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Configuration;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -29,7 +30,7 @@ namespace GalraBex.Utilities
                 // be told apart.
                 pairs.Add("username", string.Format("{0} (ID:{1})", user, clientId));
                 pairs.Add("content", message);
-                Post("https://discord.com/api/webhooks/WEBHOOK_ID/WEBHOOK_TOKEN", pairs);
+                Post(ConfigurationManager.AppSettings["FeedbackWebhook"], pairs);
                 return true;
             }
             catch (Exception)
@@ -54,7 +55,7 @@ namespace GalraBex.Utilities
 
                 var content = new FormUrlEncodedContent(values);
                 using var client = new HttpClient();
-                var response = await client.PostAsync("https://messages.example/message/ReceiveMessages", content);
+                var response = await client.PostAsync(ConfigurationManager.AppSettings["MessageServer"] + "/message/ReceiveMessages", content);
                 var responseString = await response.Content.ReadAsStringAsync();
                 if (response.StatusCode != HttpStatusCode.OK)
                 {
@@ -98,7 +99,7 @@ namespace GalraBex.Utilities
 
                 var content = new FormUrlEncodedContent(values);
 
-                var response = await client.PostAsync("https://messages.example/message/RegisterClient", content);
+                var response = await client.PostAsync(ConfigurationManager.AppSettings["MessageServer"] + "/message/RegisterClient", content);
 
                 var responseString = await response.Content.ReadAsStringAsync();
                 Console.WriteLine(response.StatusCode);
@@ -124,7 +125,7 @@ namespace GalraBex.Utilities
                 // The GitHub API refuses requests without a User-Agent header.
                 wc.Headers.Add(HttpRequestHeader.UserAgent, "request");
                 // obtain list of all commits which changed the patch.xml
-                var request = JObject.Parse("{'data':" + wc.DownloadString("https://api.github.com/repos/example-user/update/commits?path=patch.xml&ref=sha").Replace("\"", "\'") + "}");
+                var request = JObject.Parse("{'data':" + wc.DownloadString(ConfigurationManager.AppSettings["UpdateApi"] + "/commits?path=patch.xml&ref=sha").Replace("\"", "\'") + "}");
 
                 // Unlike the fetches in the second pass, this first pass is not wrapped in a try,
                 // so a network or parse failure throws to the caller.
@@ -143,7 +144,7 @@ namespace GalraBex.Utilities
                     try
                     {
 
-                        using (XmlReader reader = XmlReader.Create("https://raw.githubusercontent.com/example-user/update/" + sha + "/patch.xml"))
+                        using (XmlReader reader = XmlReader.Create(ConfigurationManager.AppSettings["UpdateRaw"] + "/" + sha + "/patch.xml"))
                         {
                             string version = "";
                             List<string> changes = new List<string>();
@@ -195,7 +196,7 @@ namespace GalraBex.Utilities
 
                 var content = new FormUrlEncodedContent(values);
                 using var client = new HttpClient();
-                var response = await client.PostAsync("https://messages.example/message/GetUnreadMessageCount", content);
+                var response = await client.PostAsync(ConfigurationManager.AppSettings["MessageServer"] + "/message/GetUnreadMessageCount", content);
                 var responseString = await response.Content.ReadAsStringAsync();
                 if (response.StatusCode != HttpStatusCode.OK)
                 {
@@ -222,7 +223,7 @@ namespace GalraBex.Utilities
 
                 var content = new FormUrlEncodedContent(values);
                 using var client = new HttpClient();
-                var response = await client.PostAsync("https://messages.example/message/ReceiveMessagesHistory", content);
+                var response = await client.PostAsync(ConfigurationManager.AppSettings["MessageServer"] + "/message/ReceiveMessagesHistory", content);
                 var responseString = await response.Content.ReadAsStringAsync();
                 if (response.StatusCode != HttpStatusCode.OK)
                 {

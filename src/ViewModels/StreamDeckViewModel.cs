@@ -110,6 +110,10 @@ namespace GalraBex.ViewModels
 
         public ICommand CleanBackupFilesCommand { get; private set; }
 
+        public ICommand SendFeedbackCommand { get; private set; }
+
+        public ICommand CheckNotificationsCommand { get; private set; }
+
         #endregion Commands
 
         #region Public Property
@@ -402,6 +406,8 @@ namespace GalraBex.ViewModels
             DisconnectComPortCommand = new RelayCommand((o) => { keyListener.ClosePort(); }, o => keyListener != null);
             CleanBackupFilesCommand = new RelayCommand((o) => { CleanBackupFiles(); });
             OpenNotificationHistoryCommand = new RelayCommand(GetNotificationHistory);
+            SendFeedbackCommand = new RelayCommand(SendFeedback, o => IsValidInput(o as string));
+            CheckNotificationsCommand = new RelayCommand(o => CheckNotifications());
         }
 
         #endregion Init & Overrides
@@ -411,6 +417,18 @@ namespace GalraBex.ViewModels
         private bool IsValidInput(string msg)
         {
             return !(string.IsNullOrWhiteSpace(msg) || string.IsNullOrWhiteSpace(FeedbackName));
+        }
+
+        private void SendFeedback(object message)
+        {
+            if (FeedbackManager.Notify((string)message, FeedbackName, ClientId))
+            {
+                KeyboardNotification.Show("Feedback", "Thank you, your feedback was sent.", MessageType.Success);
+            }
+            else
+            {
+                KeyboardNotification.Show("Feedback", "Your feedback could not be sent.", MessageType.Error);
+            }
         }
 
         private void RestartApplication(object o = null)
@@ -534,8 +552,7 @@ namespace GalraBex.ViewModels
 
             if (obj == null)
             {
-                // The title reads "Plugins" even though this notice is about COM ports.
-                KeyboardNotification.Show("Plugins", $"Your COM ports successfully reloaded. Found {ComPorts?.Count() ?? 0} ports. Please select your device!");
+                KeyboardNotification.Show("COM Ports", $"Your COM ports successfully reloaded. Found {ComPorts?.Count() ?? 0} ports. Please select your device!");
             }
         }
 

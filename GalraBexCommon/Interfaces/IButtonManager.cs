@@ -1,0 +1,9 @@
+namespace GalraBexCommon.Interfaces
+{
+    public interface IButtonManager
+    {
+        void SaveButton(IButton button);
+
+        IButton CreateButton(int id);
+    }
+}

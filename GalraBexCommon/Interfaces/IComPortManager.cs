@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace GalraBexCommon.Interfaces
+{
+    public interface IComPortManager
+    {
+        IEnumerable<IComPortInfo> GetAvailableComPorts();
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace GalraBexCommon.Interfaces
+{
+    public interface IPluginManager
+    {
+        IEnumerable<TInterface> LoadPlugins<TInterface>();
+    }
+}
