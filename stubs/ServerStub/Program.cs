@@ -2,6 +2,7 @@
 // the feedback webhook and the update repository), used for local runs and tests.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -9,7 +10,6 @@ using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
-using System.Web;
 using Newtonsoft.Json.Linq;
 
 namespace ServerStub
@@ -60,7 +60,12 @@ namespace ServerStub
 
         private void Handle(HttpListenerContext context, string route)
         {
-            var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd());
+            // Parsed by hand: under Mono, System.Web's HttpUtility replaces the process's configuration system.
+            var form = new NameValueCollection();
+            foreach (var pair in new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd().Split('&').Select(p => p.Split('=')).Where(p => p.Length == 2))
+            {
+                form.Add(WebUtility.UrlDecode(pair[0]), WebUtility.UrlDecode(pair[1]));
+            }
             var client = form["clientId"] ?? "";
             lock (WebhookPosts) // guards all the in-memory state
             {
