@@ -15,6 +15,8 @@ namespace AKUpdater
     /// </summary>
     public class Updater
     {
+        private static string HeadUrl => ConfigurationManager.AppSettings["UpdateRaw"] + "/HEAD/";
+
         public string GetCurrentVersion()
         {
             return System.Windows.Forms.Application.ProductVersion;
@@ -54,7 +56,7 @@ namespace AKUpdater
             byte[][] contents;
             using (var client = new WebClient())
             {
-                contents = files.Select(file => client.DownloadData(ConfigurationManager.AppSettings["UpdateRaw"] + "/HEAD/" + file)).ToArray();
+                contents = files.Select(file => client.DownloadData(HeadUrl + file)).ToArray();
             }
             info.TotalFileSize = contents.Sum(content => (long)content.Length);
 
@@ -84,7 +86,7 @@ namespace AKUpdater
         {
             using (var client = new WebClient())
             {
-                return XDocument.Parse(client.DownloadString(ConfigurationManager.AppSettings["UpdateRaw"] + "/HEAD/patch.xml")).Descendants("Patch").First();
+                return XDocument.Parse(client.DownloadString(HeadUrl + "patch.xml")).Descendants("Patch").First();
             }
         }
 
