@@ -62,10 +62,8 @@ namespace GalraBex.Utilities
                     return notifications;
                 }
 
-                // The array is wrapped in an object so JObject.Parse accepts it; double quotes
-                // become single quotes, which Newtonsoft accepts, but any quote inside the message
-                // text changes as well.
-                foreach (var item in JObject.Parse("{'data': " + responseString.Replace("\"", "\'") + "}").GetValue("data"))
+                // The array is wrapped in an object so JObject.Parse accepts it.
+                foreach (var item in JObject.Parse("{'data': " + responseString + "}").GetValue("data"))
                 {
                     var jObject = (JObject)item;
                     notifications.Add(new Notification(jObject));
@@ -82,14 +80,13 @@ namespace GalraBex.Utilities
         }
 
         /// <summary>
-        /// The HttpClient is not disposed here, unlike the other calls; status and body only go to
-        /// the console.
+        /// Status and body only go to the console.
         /// </summary>
         public static async Task Register(Guid clientId, string clientName)
         {
             try
             {
-                var client = new HttpClient();
+                using var client = new HttpClient();
 
                 var values = new Dictionary<string, string>
                 {
@@ -125,7 +122,7 @@ namespace GalraBex.Utilities
                 // The GitHub API refuses requests without a User-Agent header.
                 wc.Headers.Add(HttpRequestHeader.UserAgent, "request");
                 // obtain list of all commits which changed the patch.xml
-                var request = JObject.Parse("{'data':" + wc.DownloadString(ConfigurationManager.AppSettings["UpdateApi"] + "/commits?path=patch.xml&ref=sha").Replace("\"", "\'") + "}");
+                var request = JObject.Parse("{'data':" + wc.DownloadString(ConfigurationManager.AppSettings["UpdateApi"] + "/commits?path=patch.xml&ref=sha") + "}");
 
                 // Unlike the fetches in the second pass, this first pass is not wrapped in a try,
                 // so a network or parse failure throws to the caller.
@@ -149,7 +146,9 @@ namespace GalraBex.Utilities
                             string version = "";
                             List<string> changes = new List<string>();
 
-                            while (reader.Read())
+                            // ReadInnerXml already moves on to the next node, so a Changelog
+                            // right behind another one is taken without a further Read.
+                            while (reader.NodeType == XmlNodeType.Element && reader.Name == "Changelog" || reader.Read())
                             {
                                 if (reader.NodeType == XmlNodeType.Element)
                                 {
@@ -230,7 +229,7 @@ namespace GalraBex.Utilities
                     return notifications;
                 }
 
-                foreach (var item in JObject.Parse("{'data': " + responseString.Replace("\"", "\'") + "}").GetValue("data"))
+                foreach (var item in JObject.Parse("{'data': " + responseString + "}").GetValue("data"))
                 {
                     var jObject = (JObject)item;
                     notifications.Add(new Notification(jObject));

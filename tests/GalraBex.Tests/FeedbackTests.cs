@@ -25,15 +25,15 @@ namespace GalraBex.Tests
                 Assert.Equal(($"tester (ID:{clientId})", "Key 3 sticks"), stub.WebhookPosts.Single());
 
                 await FeedbackManager.Register(clientId, "tester");
-                foreach (var message in new[] { "Hello", "Patch is out" })
+                foreach (var message in new[] { "Hello", "Don't press key 3" })
                 {
                     client.UploadValues(Server + "/message/SendMessage", new NameValueCollection { { "clientId", clientId.ToString() }, { "message", message } });
                 }
 
                 Assert.Equal(2, await FeedbackManager.GetUnreadMessageCount(clientId));
-                Assert.Equal(new[] { "Hello", "Patch is out" }, (await FeedbackManager.GetNotifications(clientId)).Select(n => n.Message));
+                Assert.Equal(new[] { "Hello", "Don't press key 3" }, (await FeedbackManager.GetNotifications(clientId)).Select(n => n.Message));
                 Assert.Equal(0, await FeedbackManager.GetUnreadMessageCount(clientId));
-                Assert.Equal(2, (await FeedbackManager.GetNotificationHistory(clientId)).Count());
+                Assert.Equal(new[] { "Hello", "Don't press key 3" }, (await FeedbackManager.GetNotificationHistory(clientId)).Select(n => n.Message));
             }
         }
 
