@@ -13,8 +13,8 @@ namespace GalraBex.Utilities
     {
         /// <summary>
         /// Creates the plugin folder next to the executable if it is missing, then creates one
-        /// instance per exported type that implements TInterface; every such type needs a public
-        /// parameterless constructor.
+        /// instance per exported class that implements TInterface and isn't abstract; every such
+        /// class needs a public parameterless constructor.
         /// </summary>
         public IEnumerable<TInterface> LoadPlugins<TInterface>()
         {
@@ -30,7 +30,7 @@ namespace GalraBex.Utilities
 
                 foreach (var type in GetAvailableTypesFromFromDirectory(pluginPath))
                 {
-                    if(!IsTypeOfInterface<TInterface>(type))
+                    if(!IsTypeOfInterface<TInterface>(type) || type.IsAbstract)
                     {
                         DebugLogger.Log($"Other Dll Found: {type}");
                         continue;
@@ -53,7 +53,8 @@ namespace GalraBex.Utilities
 
         public static Type[] GetKnownPluginTypes()
         {
-            var values = GetAvailableTypesFromFromDirectory(GetPluginPath());
+            // Without a plugin folder there are no plugin types to know.
+            var values = Directory.Exists(GetPluginPath()) ? GetAvailableTypesFromFromDirectory(GetPluginPath()) : new Type[0];
             List<Type> knownTypes = new List<Type>();
             foreach (var value in values)
             {

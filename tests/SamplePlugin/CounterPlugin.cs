@@ -5,10 +5,18 @@ using GalraBexCommon.Interfaces;
 namespace SamplePlugin
 {
     /// <summary>
+    /// A plugin interface of the DLL's own; only the classes that implement it are plugins.
+    /// </summary>
+    public interface ICountingPlugin : IASDPlugin
+    {
+        int Count { get; }
+    }
+
+    /// <summary>
     /// Counts the presses of its key; the count is saved with the key.
     /// </summary>
     [DataContract]
-    public class CounterPlugin : IASDPlugin
+    public class CounterPlugin : ICountingPlugin
     {
         [DataMember]
         public int Count { get; set; }
