@@ -61,11 +61,8 @@ namespace GalraBex.Utilities
                     RtsEnable = true,
                 };
 
-                // Three handlers on one event each call ReadExisting; whichever runs first takes
-                // the buffered data, so each handler only sees what is left when it reads.
+                // One handler reads the port and hands the version and hardware-id replies on.
                 serialPort.DataReceived += PortDataReceived;
-                serialPort.DataReceived += FirmwareReceived;
-                serialPort.DataReceived += HardwareReceived;
                 serialPort.Disposed += PortClosed;
 
                 if (!serialPort.IsOpen)
@@ -111,14 +108,15 @@ namespace GalraBex.Utilities
         /// <param name="e">Event Args</param>
         private void PortDataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            var data = serialPort.ReadExisting();
+            // The port comes from the sender, as ClosePort may clear the field meanwhile.
+            var data = ((SerialPort)sender).ReadExisting();
             if (data.StartsWith("V"))
             {
                 // version was passed
-                info.Firmware = data;
-                Mediator<KeyBoardInfo>.Instance.Notify<StreamDeckKeyListener>(info);
+                FirmwareReceived(data);
                 return;
             }
+            HardwareReceived(data);
             
             // should be index or empty string
             try
@@ -134,9 +132,8 @@ namespace GalraBex.Utilities
             }
         }
 
-        private void FirmwareReceived(object sender, SerialDataReceivedEventArgs e)
+        private void FirmwareReceived(string data)
         {
-            var data = serialPort.ReadExisting();
             if (data.StartsWith("V"))
             {
                 // version was passed
@@ -145,9 +142,8 @@ namespace GalraBex.Utilities
             }
         }
 
-        private void HardwareReceived(object sender, SerialDataReceivedEventArgs e)
+        private void HardwareReceived(string data)
         {
-            var data = serialPort.ReadExisting();
             if (data.StartsWith("ID:"))
             {
                 // hardware id was passed
