@@ -76,11 +76,15 @@ namespace GalraBex.View
                 ChangeLogMessages = _updater.RunUpdate();
             };
             asyncWorker.RunWorkerAsync(10000);
-            asyncWorker.RunWorkerCompleted += delegate
+            asyncWorker.RunWorkerCompleted += delegate (object o, RunWorkerCompletedEventArgs args)
             {
-                // A null or empty result both mean no update, so the success notice is shown
-                // instead of patch notes.
-                if (ChangeLogMessages?.Length > 0)
+                // A failed run is shown as such. Otherwise a null or empty result means no update,
+                // so the success notice is shown instead of patch notes.
+                if (args.Error != null)
+                {
+                    KeyboardNotification.Show("Software Update", "The update failed: " + args.Error.Message, MessageType.Error);
+                }
+                else if (ChangeLogMessages?.Length > 0)
                 {
                     PatchNoteWindow.Show(new PatchNote(_updater.GetCurrentVersion(), ChangeLogMessages));
                 }
