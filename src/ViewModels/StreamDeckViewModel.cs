@@ -403,7 +403,7 @@ namespace GalraBex.ViewModels
             SelectPluginCommand = new GenericCommand<IASDPlugin>(SetPlugin, IsNotNull);
             ClearPluginCommand = new RelayCommand(o => SetPlugin(null), p => SelectedButtonViewModel != null);
             CheckForUpdateCommand = new RelayCommand(o => { OpenCurrentWindow(new UpdateWindow(this)); }, o => CanOpenWindow<UpdateWindow>());
-            DisconnectComPortCommand = new RelayCommand((o) => { keyListener.ClosePort(); }, o => keyListener != null);
+            DisconnectComPortCommand = new RelayCommand((o) => { keyListener.ClosePort(); Port = null; }, o => keyListener != null);
             CleanBackupFilesCommand = new RelayCommand((o) => { CleanBackupFiles(); });
             OpenNotificationHistoryCommand = new RelayCommand(GetNotificationHistory);
             SendFeedbackCommand = new RelayCommand(SendFeedback, o => IsValidInput(o as string));
@@ -433,8 +433,9 @@ namespace GalraBex.ViewModels
 
         private void RestartApplication(object o = null)
         {
-            // The new process is started before this one shuts down. For a short time both
-            // instances run and can both try to use the same serial port.
+            // The port is released first, so the new process, started before this one shuts
+            // down, can open it.
+            keyListener.ClosePort();
             System.Diagnostics.Process.Start(Application.ResourceAssembly.Location);
             Application.Current.Shutdown();
         }
