@@ -53,8 +53,9 @@ namespace GalraBex.Utilities
 
         public static Type[] GetKnownPluginTypes()
         {
+            var pluginPath = GetPluginPath();
             // Without a plugin folder there are no plugin types to know.
-            var values = Directory.Exists(GetPluginPath()) ? GetAvailableTypesFromFromDirectory(GetPluginPath()) : new Type[0];
+            var values = Directory.Exists(pluginPath) ? GetAvailableTypesFromFromDirectory(pluginPath) : new Type[0];
             List<Type> knownTypes = new List<Type>();
             foreach (var value in values)
             {
