@@ -28,7 +28,7 @@ namespace GalraBex.Utilities
                 }
                 var plugins = new List<TInterface>();
 
-                foreach (var type in GetAvailableTypesFromFromDirectory(pluginPath))
+                foreach (var type in GetAvailableTypesFromDirectory(pluginPath))
                 {
                     if(!IsTypeOfInterface<TInterface>(type) || type.IsAbstract)
                     {
@@ -55,7 +55,7 @@ namespace GalraBex.Utilities
         {
             var pluginPath = GetPluginPath();
             // Without a plugin folder there are no plugin types to know.
-            var values = Directory.Exists(pluginPath) ? GetAvailableTypesFromFromDirectory(pluginPath) : new Type[0];
+            var values = Directory.Exists(pluginPath) ? GetAvailableTypesFromDirectory(pluginPath) : new Type[0];
             List<Type> knownTypes = new List<Type>();
             foreach (var value in values)
             {
@@ -85,7 +85,7 @@ namespace GalraBex.Utilities
         /// An error in one DLL, including a duplicate type, is logged and skipped; types already
         /// added from that DLL stay in the set.
         /// </summary>
-        static private IEnumerable<Type> GetAvailableTypesFromFromDirectory(string directory)
+        static private IEnumerable<Type> GetAvailableTypesFromDirectory(string directory)
         {
             var availableTypes = new HashSet<Type>();
 
