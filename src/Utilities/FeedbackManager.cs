@@ -25,7 +25,7 @@ namespace GalraBex.Utilities
         {
             try
             {
-                NameValueCollection pairs = new System.Collections.Specialized.NameValueCollection();
+                NameValueCollection pairs = new NameValueCollection();
                 // The client id is added to the name so feedback from users with the same name can
                 // be told apart.
                 pairs.Add("username", string.Format("{0} (ID:{1})", user, clientId));
@@ -165,8 +165,7 @@ namespace GalraBex.Utilities
                                     }
                                 }
                             }
-                            PatchNote neo = new PatchNote(version, changes.ToArray());
-                            patchNotes.Add(neo);
+                            patchNotes.Add(new PatchNote(version, changes.ToArray()));
                         }
                     }
                     catch (Exception)
