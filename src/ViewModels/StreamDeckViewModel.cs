@@ -222,7 +222,7 @@ namespace GalraBex.ViewModels
                     {
                         if (StreamDeckSettings.Instance.PlayNotificationSound.Value)
                         {
-                            WavPlayer.Play<StreamDeckViewModel>("Resources.sfx.tmqpx6"); // embedded ressource
+                            WavPlayer.Play<StreamDeckViewModel>("Resources.sfx.notification"); // embedded resource
                         }
                     }
 
